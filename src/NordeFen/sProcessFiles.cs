@@ -315,7 +315,7 @@ namespace IxviVex
                         }
                         else
                         {
-                            extractedText = ExtractTextFromPDF(l_fileName, null, null, pageno, currentLine + 1);
+                            extractedText = ExtractTextFromPDF(l_fileName, null, null, pageno, pageno);
                         }
                     }
                     catch (Exception excep)

@@ -68,6 +68,8 @@ namespace IxviVex
             Assert.Equal(l_pages, new sProcessFiles().ConvertPDFToCSText(dataFile("statement.pdf"), true, definitions("MP", PAGE_1_DEFINITION, PAGE_2_DEFINITION)));
             // A definition for a page past the last one ends the document
             Assert.Equal(l_pages, new sProcessFiles().ConvertPDFToCSText(dataFile("statement.pdf"), true, definitions("MP", PAGE_1_DEFINITION, PAGE_2_DEFINITION, PAGE_2_DEFINITION)));
+            // A page with no table of its own leaves its definition to the next page
+            Assert.EndsWith(l_pages.Substring(PAGE_1.Length), new sProcessFiles().ConvertPDFToCSText(dataFile("statement.pdf"), true, definitions("MP", PAGE_2_DEFINITION, PAGE_1_DEFINITION)));
         }
 
         [Fact]
