@@ -12,7 +12,7 @@ namespace IxviVex
     {
         String[] p_tableKeywords;
         int[] p_columnWidths;
-        int[] p_columnNumnsToPutZero;
+        int[] p_columnNumbersToPutZero;
         String[] p_EndTableKeywords;
         int p_numOfRowsAfterStart;
         DataRow[] p_ProcessingCodes;
@@ -169,7 +169,7 @@ namespace IxviVex
                         {
                             bStartofTableFound = false;
                             //Change p_columnNumbersToPutZero
-                            p_columnNumnsToPutZero = null;
+                            p_columnNumbersToPutZero = null;
                             if (l_codesToUse + 1 < p_ProcessingCodes.Length)
                             {
                                 l_codesToUse++;
@@ -379,8 +379,8 @@ namespace IxviVex
 
                 String l_columnWidths = l_processingCodes[l_row_id][(int)Define.ColumnWidth].ToString();
                 String[] l_arrColumnWidth = l_columnWidths.Split(',');
-                if (p_columnNumnsToPutZero == null || p_columnNumnsToPutZero.Length == 0)
-                    p_columnNumnsToPutZero = new int[l_arrColumnWidth.Length];
+                if (p_columnNumbersToPutZero == null || p_columnNumbersToPutZero.Length == 0)
+                    p_columnNumbersToPutZero = new int[l_arrColumnWidth.Length];
 
                 for (int i = Math.Max(l_startLine, 0); (i < l_startLine + l_numberOfLines) && i < l_entireLines.Length; i++)
                 {
@@ -425,7 +425,7 @@ namespace IxviVex
                                 if (k > 0)
                                 {
                                     prevIndex = k + l_tempStr.Length / 2;
-                                    p_columnNumnsToPutZero[l_col] = prevIndex;
+                                    p_columnNumbersToPutZero[l_col] = prevIndex;
                                 }
                             }
                             else if (keyValue.Length >= 2)
@@ -444,7 +444,7 @@ namespace IxviVex
                                             if (int.TryParse(keyValue[2], out num))
                                                 prevIndex = prevIndex + num;
                                         }
-                                        p_columnNumnsToPutZero[l_col] = prevIndex;
+                                        p_columnNumbersToPutZero[l_col] = prevIndex;
                                     }
                                 }
                             }
@@ -470,13 +470,13 @@ namespace IxviVex
         }
         void putZerosInRequireColumns(ref String l_inStr)
         {
-            int l_postion = 0;
+            int l_position = 0;
             int currPosition;
             String l_TmpStr;
 
-            foreach (int l_col in p_columnNumnsToPutZero)
+            foreach (int l_col in p_columnNumbersToPutZero)
             {
-                if (p_columnWidths[l_postion] == (-1010) && (l_col > 0 && l_col < l_inStr.Length - 6))
+                if (p_columnWidths[l_position] == (-1010) && (l_col > 0 && l_col < l_inStr.Length - 6))
                 {
                     for (currPosition = l_col; currPosition < l_col + 6; currPosition++)
                     {
@@ -505,7 +505,7 @@ namespace IxviVex
                         l_inStr = l_inStr.Insert(l_col, "0");
                     }
                 }
-                l_postion++;
+                l_position++;
             }
         }
         void fillTableKeywordsAndColWidths(int l_row_id)
