@@ -31,8 +31,7 @@ namespace IxviVex
         public String ExtractTextFromPDF(String l_fileName, String l_password, String l_outputFile, int startPageNumber,  int endPageNumber)
         {
             // convert the PDF to text file
-            System.Text.Encoding encoding = System.Text.Encoding.UTF8;
-            encoding = System.Text.Encoding.ASCII;
+            System.Text.Encoding encoding = System.Text.Encoding.ASCII;
             bool retainPageBreaks = true;
             Winnovative.PdfToTextConverter textConverter = new Winnovative.PdfToTextConverter();
             textConverter.LicenseKey = "";
@@ -93,7 +92,7 @@ namespace IxviVex
 
                         // Second attempt to extract
                         textConverter.OpenPassword = fPass.PDFPassword;
-                        extractedTxt = textConverter.ConvertToText(l_fileName); ;
+                        extractedTxt = textConverter.ConvertToText(l_fileName);
                         if (extractedTxt != null)
                         {
                             if (l_outputFile != null)
@@ -129,8 +128,6 @@ namespace IxviVex
         {
             String l_csFileText = null;
             p_ProcessingCodes = l_ProcessingCodes;
-            System.Text.Encoding encodingUTF8 = System.Text.Encoding.UTF8;
-            System.Text.Encoding encodingASCII = System.Text.Encoding.ASCII;
 
             int startTableFoundAtLine = 0;
             fillTableKeywordsAndColWidths(l_codesToUse);
@@ -197,7 +194,7 @@ namespace IxviVex
                         int l_col_temp = l_col;
                         if (l_col < 0)
                         {
-                            extractLines[i] = processString((-1) * l_col, extractLines[i], ref l_fromCol, ref l_diffinWidthbyMove);
+                            extractLines[i] = processString(-l_col, extractLines[i], ref l_fromCol, ref l_diffinWidthbyMove);
                             l_col_temp = l_col - l_diffinWidthbyMove;
                         }
                         else if ((extractLines[i].Length > l_col_temp))
@@ -239,7 +236,7 @@ namespace IxviVex
                 }
             }
             l_csFileText = string.Concat(extractLines);
-            return l_csFileText.ToString();
+            return l_csFileText;
         }
         public String ConvertPDFToCSText(String l_filename, Boolean l_addNewLine, DataTable l_tblProcessingCodes)
         {
@@ -260,15 +257,14 @@ namespace IxviVex
         public String ConvertTXTToCSText(String l_filename, Boolean l_addNewLine, DataTable l_tblProcessingCodes)
         {
             String l_csFileText = null;
-            System.Text.Encoding encodingUTF8 = System.Text.Encoding.UTF8;
-            encodingUTF8 = System.Text.Encoding.ASCII;
+            System.Text.Encoding encoding = System.Text.Encoding.ASCII;
             try
             {
                 if (l_tblProcessingCodes.Rows.Count != 0 && l_tblProcessingCodes.Rows[0][0].ToString().Equals("PIPE"))
                     return convertPipeToCST(l_filename, l_tblProcessingCodes);
                 else
                 {
-                    String[] extractLines = File.ReadAllLines(l_filename, encodingUTF8);
+                    String[] extractLines = File.ReadAllLines(l_filename, encoding);
                     DataRow[] l_TblProcessingCodes = l_tblProcessingCodes.Select(l_tblProcessingCodes.Columns[0].ColumnName + " = 'TBL'");
                     int i = 0;
                     p_currTblDefLine = 0;
@@ -284,10 +280,7 @@ namespace IxviVex
         }
         private String convertPipeToCST(String l_fileName, DataTable l_tblProcessingCodes)
         {
-            String l_csFileText = null;
-            System.Text.Encoding encodingUTF8 = System.Text.Encoding.UTF8;
-            encodingUTF8 = System.Text.Encoding.ASCII;
-            l_csFileText = File.ReadAllText(l_fileName);
+            String l_csFileText = File.ReadAllText(l_fileName);
             l_csFileText = l_csFileText.Replace('|', ',');
             return l_csFileText;
         }
@@ -296,9 +289,6 @@ namespace IxviVex
             //Extract entire Text at once pase by page
             String extractedText = null;
             String l_csFileText = null;
-            String l_csFileName = string.Concat(l_fileName, ".csv");
-            System.Text.Encoding encodingUTF8 = System.Text.Encoding.UTF8;
-            encodingUTF8 = System.Text.Encoding.ASCII;
             try
             {
                 int pageno = 1;
@@ -342,18 +332,13 @@ namespace IxviVex
             //Extract entire Text at once pase by page
             String extractedText = null;
             String l_csFileText = null;
-            String l_csFileName = string.Concat(l_fileName, ".csv");
-            System.Text.Encoding encodingUTF8 = System.Text.Encoding.UTF8;
-            encodingUTF8 = System.Text.Encoding.ASCII;
             try
             {
                 int pageno = 1;
                 int currentLine = 0;
                 DataRow[] l_TblProcessingCodes = l_tblProcessingCodes.Select(l_tblProcessingCodes.Columns[0].ColumnName + " = 'TBL'");
-                extractedText = null;
                 extractedText = ExtractTextFromPDF(l_fileName, null, null, pageno, 0);
                 String[] extractLines = extractedText.Split('\n');
-                currentLine = 0;
                 p_currTblDefLine = currentLine;
                 l_csFileText = processExtractedTextAndReturnCSText(extractLines, l_addNewLine, l_TblProcessingCodes, ref currentLine);
                 p_currTblDefLine = currentLine;
@@ -539,9 +524,7 @@ namespace IxviVex
                 }
 
                 String l_EndtableKeyword = l_processingCodes[l_row_id][(int)Define.DefEndTable].ToString();
-                {
-                    p_EndTableKeywords = l_EndtableKeyword.Split(',');
-                }
+                p_EndTableKeywords = l_EndtableKeyword.Split(',');
             }
             catch { }
         }
